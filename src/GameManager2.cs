@@ -585,7 +585,7 @@ public class GameManager2 : MonoBehaviour
 	{
 		// Value in hundredths of a second; 75.5 s gives 7550, shown as "75:50".
 		int pMicroSeconds = (int)(elapsed * 100);
-	    int t_mins = pMicroSeconds % (60 * 100) / (100);
+	    int t_mins = pMicroSeconds / (100);
 		int t_secs = pMicroSeconds % 100;
 		
 		return string.Format("{0:00}:{1:00}", t_mins, t_secs);

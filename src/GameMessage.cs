@@ -36,12 +36,12 @@ public class GameMessage : MonoBehaviour
 	
 	public void SetAlpha(float pAlpha)
 	{
-		// Both colours take the alpha of the first colour's RGB, so the second colour's RGB is
-		// overwritten.
+		// Each colour keeps its own RGB and takes the alpha.
 		Color pColor = _textMesh.Colors[0];
 		pColor = new Color(pColor.r, pColor.g, pColor.b, pAlpha);
 		_textMesh.Colors[0] = pColor;
-		_textMesh.Colors[1] = pColor;
+		pColor = _textMesh.Colors[1];
+		_textMesh.Colors[1] = new Color(pColor.r, pColor.g, pColor.b, pAlpha);
 	}
 	
 	void Kill()

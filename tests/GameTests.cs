@@ -220,6 +220,15 @@ public class GameTests
 	}
 	
 	[Fact]
+	public void TheTimerShowsMoreThanAMinute()
+	{
+		Round();
+		GameObject.Find("GameManager2").SendMessage("AddTime", 15f);
+		Example.Do("wait 0.1");
+		Assert.StartsWith("74:", Text("Time"));
+	}
+	
+	[Fact]
 	public void AMessageScalesInDriftsForwardFadesAndGoes()
 	{
 		Example.Start("Game2");
@@ -234,6 +243,8 @@ public class GameTests
 		Example.Do("wait 1");
 		Assert.True(pText.transform.position.z > pZ);
 		Assert.InRange(pText.Colors[0].a, 0.4f, 0.8f);
+		Assert.Equal(pText.Colors[0].a, pText.Colors[1].a);
+		Assert.Equal(0.8f, pText.Colors[1].g);
 		Example.Do("wait 0.7");
 		Assert.Empty(All("MessageText"));
 	}
