@@ -10,7 +10,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum FilterMode { Point, Bilinear, Trilinear }
+	public enum FilterMode { Point, Trilinear }
 
 	public enum TextureFormat { ARGB32 }
 
