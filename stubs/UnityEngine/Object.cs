@@ -66,8 +66,7 @@ namespace UnityEngine
 				return pCopy;
 			if (pValue is Material)
 				return ((Material)pValue).MemberwiseClone();
-			IList pList = pValue as IList;
-			if (pList == null)
+			if (!(pValue is IList))
 				return pValue;
 			IList pNew = pValue is Array ? (IList)((Array)pValue).Clone() : (IList)Activator.CreateInstance(pValue.GetType(), pValue);
 			for (int i = 0; i < pNew.Count; i++)
@@ -248,7 +247,7 @@ namespace UnityEngine
 
 		public void Invoke(string pMethod, float pDelay)
 		{
-			StartCoroutine(Delay(pMethod, pDelay));
+			Host.Resume(this, Delay(pMethod, pDelay));
 		}
 
 		IEnumerator Delay(string pMethod, float pDelay)
@@ -259,12 +258,7 @@ namespace UnityEngine
 
 		public void StartCoroutine(string pMethod)
 		{
-			StartCoroutine((IEnumerator)Host.Call(this, pMethod, null));
-		}
-
-		void StartCoroutine(IEnumerator pRoutine)
-		{
-			Host.Resume(this, pRoutine);
+			Host.Resume(this, (IEnumerator)Host.Call(this, pMethod, null));
 		}
 	}
 

@@ -73,9 +73,11 @@ namespace UnityEngine
 			foreach (GameObject pObject in Host.objects)
 				foreach (BoxCollider pBox in pObject.GetComponents<BoxCollider>())
 				{
-					pBox.Bound();
 					if (pObject.active)
+					{
+						pBox.Bound();
 						pAll.Add(pBox);
+					}
 					else
 						pBox._touching.Clear();
 				}
