@@ -16,8 +16,8 @@ public class Building : Entity
 		if (pDist < 3f && !_hasSpawned)
 		{
 			// Spawns only once per building, the first time the player comes within 3 units, using
-			// the container's local rotation x plus 3 as the angle.
-			_gameManager.SpawnFromBuilding(transform.parent.localRotation.x + 3f, lane);
+			// the container's angle about x plus 3 as the angle.
+			_gameManager.SpawnFromBuilding(transform.parent.rotation.eulerAngles.x + 3f, lane);
 			_hasSpawned = true;
 		}
 	}

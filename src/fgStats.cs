@@ -145,8 +145,9 @@ public static class fgStats {
 			unit.last = Mathf.Max(unit.last,pValue);
 			break;
 		case SORT.MIN:
-			unit.best = Mathf.Min(unit.best,pValue);
-			unit.last = Mathf.Min(unit.last,pValue);
+			// Best and last start at 0, which here means no value yet, so the first value sets them.
+			unit.best = unit.best == 0 ? pValue : Mathf.Min(unit.best,pValue);
+			unit.last = unit.last == 0 ? pValue : Mathf.Min(unit.last,pValue);
 			break;
 		}
 		

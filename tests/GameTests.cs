@@ -261,7 +261,10 @@ public class GameTests
 		Assert.InRange(GameObject.Find("Rotator").transform.rotation.eulerAngles.z, 130, 140);
 		
 		Entity pBuilding = pManager.Spawn(pManager.buildings[0], 1, 15);
-		Example.Do("wait 2.2");
+		Host.Step(1 / 60f);
+		List<GameObject> pRunners = All("RunningCharacter(Clone)");
+		Assert.InRange(pRunners[pRunners.Count - 1].transform.parent.rotation.eulerAngles.x - pBuilding.transform.parent.rotation.eulerAngles.x, 2.9f, 3.1f);
+		Example.Do("wait 3");
 		Assert.Equal("1500", Text("Score"));
 		Assert.Single(All("BloodSplatter(Clone)"));
 		Assert.DoesNotContain(All("RunningCharacter(Clone)"), delegate(GameObject o) { return o.transform.position.z < 2; });

@@ -47,6 +47,13 @@ public class LibraryTests
 		fgStats.Set("coins", 3, fgStats.TYPE.FLOAT, fgStats.SORT.MAX);
 		Assert.Equal("13", fgStats.GetBest("coins"));
 		
+		fgStats.Set("lap", 80, fgStats.TYPE.TIME, fgStats.SORT.MIN);
+		fgStats.Set("lap", 95, fgStats.TYPE.TIME, fgStats.SORT.MIN);
+		Assert.Equal("01:20", fgStats.GetLast("lap"));
+		fgStats.Set("lap", 70, fgStats.TYPE.TIME, fgStats.SORT.MIN);
+		Assert.True(fgStats.IsRecord("lap"));
+		Assert.Equal("01:10", fgStats.GetBest("lap"));
+		
 		fgStats.Reset();
 		Assert.Equal("00:00", fgStats.GetBest("time"));
 		Assert.False(fgStorage.statistics.Has("time"));
