@@ -584,10 +584,10 @@ public class GameManager2 : MonoBehaviour
 	string FormatSeconds(float elapsed)
 	{
 		// Value in hundredths of a second; 75.5 s gives 7550, shown as "75:50".
-		int pMicroSeconds = (int)(elapsed * 100);
-	    int t_mins = pMicroSeconds / (100);
-		int t_secs = pMicroSeconds % 100;
+		int pTotalHundredths = (int)(elapsed * 100);
+	    int pSeconds = pTotalHundredths / 100;
+		int pHundredths = pTotalHundredths % 100;
 		
-		return string.Format("{0:00}:{1:00}", t_mins, t_secs);
+		return string.Format("{0:00}:{1:00}", pSeconds, pHundredths);
 	}
 }
