@@ -48,7 +48,7 @@ public class fgLoadingScreen : MonoBehaviour {
 	/// a scale of 2.
 	/// </summary>
 	float GetScale () {
-        return (float)Screen.height / (float)desiredScreenHeight;
+        return (float)Screen.height / desiredScreenHeight;
 		
 	}
 	
