@@ -76,11 +76,11 @@ public static class fgStats {
 			string[] data = pair.Value.Split('%');
 			
 			float value= float.Parse(data[0]);
-			TYPE _type = (TYPE)int.Parse(data[1]);
-			SORT _sort = (SORT)int.Parse(data[2]);
+			TYPE type = (TYPE)int.Parse(data[1]);
+			SORT sort = (SORT)int.Parse(data[2]);
 			
 			// pSave is false because these values came from storage and need not be rewritten.
-			Add(pair.Key, _type, _sort, value, false);
+			Add(pair.Key, type, sort, value, false);
 		}
 	}
 	

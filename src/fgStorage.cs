@@ -54,22 +54,22 @@ public class StorageUnit{
 	}
 	public int GetInt(string pID){		
 		if(!Has(pID)) return 0;
-		int _value = 0;
+		int value = 0;
 		// Unparsable text yields 0 (or false for GetBool), the same as a missing key.
-		int.TryParse(_variables[pID],out _value);			
-		return _value;	
+		int.TryParse(_variables[pID],out value);			
+		return value;	
 	}
 	public float GetFloat(string pID){	
 		if(!Has(pID)) return 0;
-		float _value = 0;
-		float.TryParse(_variables[pID],out _value);			
-		return _value;		
+		float value = 0;
+		float.TryParse(_variables[pID],out value);			
+		return value;		
 	}
 	public bool GetBool(string pID){
         if (!Has(pID)) return false;
-		bool _value = false;
-		bool.TryParse(_variables[pID],out _value);			
-		return _value;			
+		bool value = false;
+		bool.TryParse(_variables[pID],out value);			
+		return value;			
 	}	
 	public void Delete(){
 		if(!_persistent) return;
